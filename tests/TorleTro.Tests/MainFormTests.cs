@@ -257,8 +257,11 @@ namespace TorleTro.Tests
             board.Signal("CONT");
             board.Received("set vert filter 3");
             Thread.Sleep(300);
-            Get<ComboBox>(form, "BrightnessComboBox").SelectedIndex = 0;
-            Connect(form, "/dev/ttyUSB0");
+            Assert.Empty(ClosingMessageBoxes(form, () =>
+            {
+                Get<ComboBox>(form, "BrightnessComboBox").SelectedIndex = 0;
+                Connect(form, "/dev/ttyUSB0");
+            }));
 
             Assert.Equal("Connected on /dev/ttyUSB0", Get<Label>(form, "PortStatusLabel").Text);
             Assert.Equal("1", Get<ComboBox>(form, "BrightnessComboBox").Text);
