@@ -89,6 +89,7 @@ def main():
                     time.sleep(1)
                     os.write(master, (VERSION + ' ready\r').encode())
     finally:
+        signal.signal(signal.SIGTERM, signal.SIG_IGN)
         os.remove(link)
 
 

@@ -112,8 +112,9 @@ namespace TorleTro.Tests
             Get<Button>(form, "ConnectButton").PerformClick();
         }
 
-        /// <summary>Runs the action, closing each message box it shows; returns their texts.</summary>
-        private static List<string> ClosingMessageBoxes(MainForm form, Action action)
+        /// <summary>Runs the action, closing each message box it shows; returns their texts (Mono's
+        /// message box form keeps its text in msgbox_text).</summary>
+        private static List<string> ClosingMessageBoxes(Action action)
         {
             var texts = new List<string>();
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
@@ -190,7 +191,7 @@ namespace TorleTro.Tests
             board.Signal("TERM");
             board.Process.WaitForExit();
             MainForm alone = OpenForm();
-            List<string> messages = ClosingMessageBoxes(alone, () => Connect(alone, "AUTO"));
+            List<string> messages = ClosingMessageBoxes(() => Connect(alone, "AUTO"));
 
             Assert.Contains(messages, text => text.StartsWith("Failed to find"));
             Assert.Equal("Not Connected", Get<Label>(alone, "PortStatusLabel").Text);
@@ -247,7 +248,7 @@ namespace TorleTro.Tests
             Connect(form, "/dev/ttyUSB0");
 
             board.Signal("STOP");
-            List<string> messages = ClosingMessageBoxes(form, () => Get<ComboBox>(form, "VerticalFilterComboBox").SelectedIndex = 3);
+            List<string> messages = ClosingMessageBoxes(() => Get<ComboBox>(form, "VerticalFilterComboBox").SelectedIndex = 3);
 
             Assert.Contains(messages, text => text.Contains("stopped responding"));
             Assert.Equal("Not Connected", Get<Label>(form, "PortStatusLabel").Text);
@@ -257,7 +258,7 @@ namespace TorleTro.Tests
             board.Signal("CONT");
             board.Received("set vert filter 3");
             Thread.Sleep(300);
-            Assert.Empty(ClosingMessageBoxes(form, () =>
+            Assert.Empty(ClosingMessageBoxes(() =>
             {
                 Get<ComboBox>(form, "BrightnessComboBox").SelectedIndex = 0;
                 Connect(form, "/dev/ttyUSB0");
