@@ -256,6 +256,7 @@ namespace TorleTro.Tests
             Assert.True(Get<ComboBox>(form, "PortsComboBox").Enabled);
 
             board.Signal("CONT");
+            // Lets the board answer the command it got while stopped, before Connect discards the answer.
             board.Received("set vert filter 3");
             Thread.Sleep(300);
             Assert.Empty(ClosingMessageBoxes(() =>
