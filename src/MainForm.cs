@@ -14,7 +14,7 @@ namespace TorleTro
         private Boolean _hasStartupCompleted = false;
         /// <summary>
         /// Raised by a successful cabinet type or start/credit change; only then does a successful
-        /// save go on to send "reset".
+        /// save go on to send "reset", after which it is cleared.
         /// </summary>
         private Boolean _resetAfterSave = false;
 
@@ -188,7 +188,16 @@ namespace TorleTro
             // The board ends its replies with a bare carriage return, and WriteLine sends the same
             // terminator after each command.
             serialPort1.NewLine = "\r";
-            serialPort1.Open();
+            try
+            {
+                serialPort1.Open();
+            }
+            catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
+            {
+                // A busy or vanished port stays closed: AutoConnect tries the next one, and
+                // ConnectButton_Click reports "Not Connected".
+                return;
+            }
             // Drops bytes left in the buffer so the first ReadLine matches the first command.
             serialPort1.DiscardInBuffer();
         }
@@ -309,6 +318,7 @@ namespace TorleTro
                 // next reply lines up.
                 System.Threading.Thread.Sleep(1000 * 4);
                 serialPort1.DiscardInBuffer();
+                _resetAfterSave = false;
             }
         }
 

@@ -62,6 +62,7 @@ namespace TorleTro.Tests
                 board.Process.WaitForExit(5000);
             }
             Directory.Delete(_dir, true);
+            File.Delete("/dev/ttyUSB2");
         }
 
         private Board StartBoard(string link, string settings = null, string video = null)
@@ -180,8 +181,9 @@ namespace TorleTro.Tests
         {
             Board board = StartBoard("ttyUSB0");
             StartBoard("ttyUSB1").Signal("STOP");
-            // The newest link is listed first, so AUTO tries the silent port before the board.
-            Assert.Equal("/dev/ttyUSB1", SerialPort.GetPortNames()[0]);
+            Process.Start("ln", "-s /dev/pts/gone /dev/ttyUSB2").WaitForExit();
+            // The newest link is listed first, so AUTO tries the gone and the silent port before the board.
+            Assert.Equal("/dev/ttyUSB2", SerialPort.GetPortNames()[0]);
             MainForm form = OpenForm();
 
             Connect(form, "AUTO");
@@ -191,6 +193,8 @@ namespace TorleTro.Tests
             board.Signal("TERM");
             board.Process.WaitForExit();
             MainForm alone = OpenForm();
+            Connect(alone, "/dev/ttyUSB2");
+            Assert.Equal("Not Connected", Get<Label>(alone, "PortStatusLabel").Text);
             List<string> messages = ClosingMessageBoxes(() => Connect(alone, "AUTO"));
 
             Assert.Contains(messages, text => text.StartsWith("Failed to find"));
