@@ -125,7 +125,7 @@ namespace TorleTro
             this.BrightnessComboBox.Name = "BrightnessComboBox";
             this.BrightnessComboBox.Size = new System.Drawing.Size(34, 21);
             this.BrightnessComboBox.TabIndex = 11;
-            this.BrightnessComboBox.SelectedIndexChanged += new System.EventHandler(this.BrightnessComboBox_Click);
+            this.BrightnessComboBox.SelectedIndexChanged += new System.EventHandler(this.BrightnessComboBox_SelectedIndexChanged);
             // 
             // VerticalFilterLabel
             // 

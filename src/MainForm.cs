@@ -228,7 +228,7 @@ namespace TorleTro
             }
         }
 
-        private void BrightnessComboBox_Click(object sender, EventArgs e)
+        private void BrightnessComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             checkForSeveredSerialConnection();
 
